@@ -214,7 +214,6 @@ namespace RenneBex
             SetControlPropertyThreadSafe(statusLB, "Text", STT_UPDATING_DC__PROGRESS + company);
         }
 
-        private delegate void SetControlPropertyThreadSafeDelegate(Control control, string propertyName, object propertyValue);
         /// <summary>
         /// Can be called from any thread. Invoke blocks until the UI thread has set the property.
         /// The property is set by name through reflection, so propertyName must be a public

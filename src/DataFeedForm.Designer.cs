@@ -343,5 +343,28 @@ namespace RenneBex
             this.PerformLayout();
 
         }
+
+        private System.ComponentModel.IContainer components = null;
+        private System.Windows.Forms.Button startButton;
+        private System.Windows.Forms.TextBox folderPathTextBox;
+        private System.Windows.Forms.Label cbLabel;
+        private System.Windows.Forms.Button askBT;
+        private System.Windows.Forms.Button chatBT;
+        private System.Windows.Forms.Button CloseBT;
+        private System.Windows.Forms.Button amiBt;
+        private System.Windows.Forms.Button pluginBT;
+        private System.Windows.Forms.Button logoutBt;
+        private System.Windows.Forms.Button minimizeBT;
+        private System.Windows.Forms.Button selectBT;
+        private System.Windows.Forms.Label versionLB1;
+        private System.Windows.Forms.Label statusLB;
+        private System.Windows.Forms.Panel newsPanel;
+        private System.Windows.Forms.NotifyIcon notifyIcon;
+        private System.Windows.Forms.ToolTip toolTip1;
+        private System.Windows.Forms.Label sttIntradayLb;
+        private System.Windows.Forms.Label label3;
+        private System.Windows.Forms.Label vipTB;
+        private System.Windows.Forms.Label nameTB;
+        private System.Windows.Forms.Label versionLB;
     }
 }
