@@ -119,13 +119,14 @@ namespace RenneBex
                     break;
                 }
             }
-            // After a folder change, the company state is reset and the loop restarts, so the
-            // master and data files are rebuilt under the new folder.
+            // After a folder change, the company state is reset and this loop ends. WriteStockData
+            // waits for that and starts it again with the new company list, so the master and
+            // data files are rebuilt under the new folder by one loop only.
             if (changedPathIntraday)
             {
-                changedPathIntraday = false;
                 Master.reset(ref companies);
-                WriteIntradayData();
+                lastIntradayDate = "000000";
+                changedPathIntraday = false;
             }
         }
 
@@ -194,6 +195,12 @@ namespace RenneBex
                 if (changedPath)
                 {
                     changedPath = false;
+                    // The new folder's files have no real-time bar yet, so the cursor starts over.
+                    lastEODDate = "0";
+                    while (changedPathIntraday)
+                    {
+                        Thread.Sleep(100);
+                    }
                     // Restarts everything, including the company list download, with the new
                     // folder.
                     WriteStockData();
@@ -420,15 +427,15 @@ namespace RenneBex
             if (company.intradayOffset == 0)
             {
                 // Walks back in 16-byte steps from the last record while its date equals today's
-                // date. This leaves intradayOffset at the first record of today, so today's rows
-                // are rewritten in place rather than appended twice. Offset 0 is never read as a
-                // record.
+                // date (records count years from 1900, so yyyyMMdd less 19000000). This leaves
+                // intradayOffset at the first record of today, so today's rows are rewritten in
+                // place rather than appended twice. Offset 0 is never read as a record.
                 for (Int64 i = fileLength - 16; i >= 16; i -= 16)
                 {
                     byte[] currentTcdbTempByte = readBytesFromFiles(fileIntradayToSave, 4, (int)i);
                     tempDate = CommonFunction.ConvertMbf4ToFloat(currentTcdbTempByte, 2);
                     currentTcdbTempByte = null;
-                    if (int.Parse(currentDateStr) == (int)tempDate)
+                    if (int.Parse(currentDateStr) - 19000000 == (int)tempDate)
                     {
                         company.intradayOffset = i;
                     }else

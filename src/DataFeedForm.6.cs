@@ -23,6 +23,8 @@ namespace RenneBex
         public List<Company> getAllCompany()
         {
             var allCompanies = new List<Company>();
+            // A folder change runs this again, so the tables filled by the last call are emptied.
+            foreach (var table in new[] { hashStockExchange, hashStockIcb, hashStockName, hashStockBookValuePerShare, hashStockForwardEPS, hashStockEPS, hashStockEPSEstCurrentYear, hashStockEPSEstNextYear, hashStockEPSEstNextQuarter, hashStockProfitMargin, hashStockReturnOnAssets, hashStockReturnOnEquity }) table.Clear();
             using (var client = new WebClient())
             {
                 client.Encoding = Encoding.UTF8;
@@ -38,7 +40,7 @@ namespace RenneBex
                     string ccc = allCompany["data"][i]["company"].ToString();
                     string ddd = allCompany["data"][i]["stock_exchange_company_id"].ToString();
                     // The key is the lowercased, trimmed symbol. Add throws on a key already
-                    // present, including one added by an earlier feed or call.
+                    // present, including one added by an earlier feed of this call.
                     this.hashStockExchange.Add(bbb.ToLower().Trim(),allCompany["data"][i]["stock_exchange_company_id"].ToString());
                     this.hashStockIcb.Add(bbb.ToLower().Trim(), allCompany["data"][i]["icb"].ToString());
                     this.hashStockName.Add(bbb.ToLower().Trim(), allCompany["data"][i]["company"].ToString());
