@@ -46,8 +46,8 @@ namespace RenneBex
                     byteOffset = null;
 
                     // The record date is truncated to an int and compared with the yyyyMMdd
-                    // number, e.g. "20240115" gives 20240115.
-                    if (int.Parse(currentDateStr) == (int)floatDateOffset)
+                    // number less 19000000, e.g. "20240115" gives 1240115 as records keep it.
+                    if (int.Parse(currentDateStr) - 19000000 == (int)floatDateOffset)
                     {
                         company.intradayMetastockOffset = i;
                     }
