@@ -39,19 +39,20 @@ namespace RenneBex.Tests
         [Fact]
         public void WriteMasterPutsAtMost255FilesInAFolder()
         {
-            string folder = Feed.NewFolder();
-            var companies = Enumerable.Range(0, 300).Select(i => new Company(i.ToString(), "S" + i, "Mã " + i, "1", false, false, false)).ToList();
-            Master.writeMaster(ref companies, folder);
-            Assert.Equal(new[] { "1", "2" }, companies.Select(c => c.intradayPath).Distinct());
-            Assert.Equal(45, companies[299].intradayFileNumber);
-            string master = folder + "/intraday/2/MASTER";
-            Assert.Equal(46 * 53, new FileInfo(master).Length);
+            using (var feed = new Feed())
+            {
+                var companies = Enumerable.Range(0, 300).Select(i => new Company(i.ToString(), "S" + i, "Mã " + i, "1", false, false, false)).ToList();
+                Master.writeMaster(ref companies, feed.AmiBroker);
+                Assert.Equal(new[] { "1", "2" }, companies.Select(c => c.intradayPath).Distinct());
+                Assert.Equal(45, companies[299].intradayFileNumber);
+                string master = feed.AmiBroker + "/intraday/2/MASTER";
+                Assert.Equal(46 * 53, new FileInfo(master).Length);
 
-            var form = new Feed().MainForm();
-            Priv.Call(form, "editMaster", master, "S299", 7, "261211", "261213");
-            Assert.Equal(new float[] { 7, 261211, 261213 }, MasterEntry(master, "S299"));
-            Master.readOldMasterMetaStock(ref companies, master, false);
-            Assert.Equal(Path.Combine(folder + "/intraday/2", "F45.DAT"), companies[299].intradayMetastockPath);
+                Priv.Call(feed.MainForm(), "editMaster", master, "S299", 7, "261211", "261213");
+                Assert.Equal(new float[] { 7, 261211, 261213 }, MasterEntry(master, "S299"));
+                Master.readOldMasterMetaStock(ref companies, master, false);
+                Assert.Equal(Path.Combine(feed.AmiBroker + "/intraday/2", "F45.DAT"), companies[299].intradayMetastockPath);
+            }
         }
 
         [Fact]
