@@ -18,15 +18,15 @@ namespace RenneBex
         {
             string amibrokerPath = string.Format("{0}/AmiBroker", folderPathTextBox.Text);
             string zipFilePath = string.Format("{0}/temp/MetaStock.zip", amibrokerPath);
-            // ExtractToDirectory throws if a target file already exists, so the previous MetaStock
-            // folder is removed first.
-            deleteDirectory(string.Format("{0}/MetaStock", folderPathTextBox.Text));
             // Retries with no limit or delay. Only the break after both MASTER scans ends the
             // loop, so a failure in download, extraction or reading restarts from the download.
             do
             {
                 try
                 {
+                    // ExtractToDirectory throws if a target file already exists, so the previous
+                    // MetaStock folder is removed before each attempt.
+                    deleteDirectory(string.Format("{0}/MetaStock", folderPathTextBox.Text));
                     using (WebClient wc = new WebClient())
                     {
                         wc.DownloadFile((string.Format(METASTOCK_ZIP_URL)), zipFilePath);

@@ -95,8 +95,9 @@ namespace RenneBex
                     {
                         if (process.ProcessName.Contains("AmiBroker"))
                         {
-                            NativeMethod.SendMessage(process.Handle, 14024u, System.IntPtr.Zero, System.IntPtr.Zero);
+                            NativeMethod.SendMessage(process.MainWindowHandle, 14024u, System.IntPtr.Zero, System.IntPtr.Zero);
                         }
+                        process.Dispose();
                     }
 
                     SetControlPropertyThreadSafe(sttIntradayLb, "Text", String.Format(STT_UPDATING_INTRADAY));
@@ -507,9 +508,11 @@ namespace RenneBex
                     {
                         byte[] tempAR = new byte[toWriteAR.Length - last0];
                         Buffer.BlockCopy(toWriteAR, last0, tempAR, 0, tempAR.Length);
-                        // Overwrites the file from intradayOffset onward, then the offset advances
-                        // by the bytes written so the next poll continues after them.
-                        SaveBytesToFile(fileIntradayToSave, company.intradayOffset, tempAR);
+                        // Overwrites the file from intradayOffset onward. Only a write that
+                        // succeeded advances the offset and times, so the next poll continues
+                        // after the bytes written.
+                        if (!SaveBytesToFile(fileIntradayToSave, company.intradayOffset, tempAR))
+                            return;
                         if (lastTime != "")
                         {
                             company.lastTimeIntraday = lastTime;
@@ -538,10 +541,10 @@ namespace RenneBex
                         tcdbTempBytes = null;
                         endVolBytes = null;
 
-                        // Update intraday offset
+                        // Update the record count (16-byte records, the header included)
                         if (company.intradayOffset > 32)
                         {
-                            byte[] asaas = encrypt.CommonFunction.intToShort((int)(company.intradayOffset));
+                            byte[] asaas = encrypt.CommonFunction.intToShort((int)(company.intradayOffset / 16));
                             SaveBytesToFile(fileIntradayToSave, 2, asaas);
                         }
                     }

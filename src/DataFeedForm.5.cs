@@ -118,7 +118,8 @@ namespace RenneBex
                         Buffer.BlockCopy(datToWrite2, i, datToWrite3, 0, datToWrite3.Length);
 
 
-                        SaveBytesToFile(intradayMSPath, company.intradayMetastockOffset, datToWrite3);
+                        if (!SaveBytesToFile(intradayMSPath, company.intradayMetastockOffset, datToWrite3))
+                            return;
 
                         if (lastDateAdded != "")
                         {
@@ -149,10 +150,10 @@ namespace RenneBex
                         mLast4byteFile = null;
                         mFirst4byteFile = null;
 
-                        // The header field at byte 2 is refreshed with the end offset only once
-                        // the file extends past two 16-byte records.
+                        // The header field at byte 2 is refreshed with the record count (the
+                        // header included) only once the file extends past two 16-byte records.
                         if (company.intradayMetastockOffset > 32)
-                            SaveBytesToFile(intradayMSPath, 2, CommonFunction.intToShort((int)company.intradayMetastockOffset));
+                            SaveBytesToFile(intradayMSPath, 2, CommonFunction.intToShort((int)(company.intradayMetastockOffset / 16)));
                     }
 
                 }
@@ -170,8 +171,9 @@ namespace RenneBex
             {
                 string intradayTempFile = String.Format(@"{0}\temp\intraday\{1}.DAT", folderPath, company.symbol);
                 string saveFile = String.Format(@"{0}\intraday\{1}\F{2}.DAT", folderPath, company.intradayPath, company.intradayFileNumber);
-                // If the temp copy is missing, the old file is still deleted, MASTER is left
-                // untouched and true is returned.
+                // If the temp copy is missing, the old file is kept and false is returned.
+                if (!File.Exists(intradayTempFile))
+                    return false;
                 if (File.Exists(saveFile))
                     File.Delete(saveFile);
 
@@ -265,7 +267,7 @@ namespace RenneBex
                 byte[] returnByte = new byte[numberOfBytes];
                 try
                 {
-                    b.BaseStream.Seek(numberOfBytes, SeekOrigin.Begin);
+                    b.BaseStream.Seek(-numberOfBytes, SeekOrigin.End);
                     b.Read(returnByte, 0, numberOfBytes);
                     return returnByte;
                 }
@@ -296,12 +298,12 @@ namespace RenneBex
                 return b.ReadChars(numberOfBytes);
             }
         }
-        public void SaveBytesToFile(string filename, long offset, byte[] bytesToWrite)
+        public bool SaveBytesToFile(string filename, long offset, byte[] bytesToWrite)
         {
             try
             {
                 if (filename == null || filename.Length == 0 || bytesToWrite == null)
-                    return;
+                    return false;
 
                 if (!Directory.Exists(Path.GetDirectoryName(filename)))
                 {
@@ -329,10 +331,11 @@ namespace RenneBex
             }
             catch (Exception ex)
             {
-                // Write errors are logged and swallowed, so callers never see a failed write.
+                // Write errors are logged, and false tells the caller that nothing was written.
                 logToFile("SaveBytesToFile", ex.Message, true);
+                return false;
             }
-
+            return true;
         }
     }
 }

@@ -60,7 +60,9 @@ namespace RenneBex.Tests
         {
             using (var feed = new Feed())
             {
-                History(feed, out var form);
+                var companies = History(feed, out var form);
+                // A second pass finds the last pass's files in temp.
+                Assert.True(System.Threading.Tasks.Task.Run(() => form.updateHistoryIntradayPrice(ref companies, feed.AmiBroker)).Wait(30000));
                 Assert.Equal(File.ReadAllBytes(feed.Data + "/intraday/FPT.DAT"), File.ReadAllBytes(feed.AmiBroker + "/intraday/1/F1.DAT"));
                 Assert.Equal(new float[] { 5, 261211, 261211 }, MasterEntry(feed.AmiBroker + "/intraday/1/MASTER", "FPT"));
             }
@@ -76,6 +78,7 @@ namespace RenneBex.Tests
                 form.writeDAT(ref fpt, feed.AmiBroker, Today, Rows.Take(2).ToArray());
                 form.writeDAT(ref fpt, feed.AmiBroker, Today, Rows);
                 Assert.Equal(6 * 16 + 3 * 16, new FileInfo(dat).Length);
+                Assert.Equal(9, BitConverter.ToInt16(File.ReadAllBytes(dat), 2));
                 Assert.Equal(new float[] { int.Parse(Today) - 19000000, 90200, 121.8f, 1200 }, StockDataTests.Bar(dat, -1, 16));
                 Assert.Equal(new float[] { 8, 261211, int.Parse(Today) - 20000000 }, MasterEntry(feed.AmiBroker + "/intraday/1/MASTER", "FPT"));
                 Assert.Equal("090200", Priv.Get<string>(form, "lastIntradayDate"));
@@ -113,6 +116,12 @@ namespace RenneBex.Tests
                 byte[] bytes = File.ReadAllBytes(dat);
                 Assert.Equal(File.ReadAllBytes(feed.Data + "/intraday/FPT.DAT").Skip(16), bytes.Skip(16).Take(80));
                 Assert.Equal(7 * 16, bytes.Length);
+
+                // With no copy in temp, as updateHistoryPrice leaves it, the file is kept.
+                Directory.Delete(feed.AmiBroker + "/temp/intraday", true);
+                File.AppendAllText(dat, "xyz");
+                form.writeDAT(ref fpt, feed.AmiBroker, Today, Rows);
+                Assert.Equal(bytes.Concat(new byte[] { 120, 121, 122 }), File.ReadAllBytes(dat));
             }
         }
 
@@ -148,6 +157,7 @@ namespace RenneBex.Tests
                 form.writeDATMetaStockIntraday(ref fpt, Today, Rows.Take(2).ToArray());
                 form.writeDATMetaStockIntraday(ref fpt, Today, Rows);
                 Assert.Equal(6 * 16 + 3 * 16, new FileInfo(dat).Length);
+                Assert.Equal(9, BitConverter.ToInt16(File.ReadAllBytes(dat), 2));
                 Assert.Equal(90200f, StockDataTests.Bar(dat, -1, 16)[1]);
                 Assert.Equal(8f, MasterEntry(feed.Folder + "/MetaStock/Intraday/MASTER", "FPT")[0]);
 

@@ -59,7 +59,11 @@ namespace RenneBex.Tests
         {
             using (var feed = new Feed())
             {
+                // CVNM2402 has no file in the archive, so its own file stays.
+                byte[] own = File.ReadAllBytes(feed.Data + "/eod/FPT.MWD");
+                File.WriteAllBytes(feed.AmiBroker + "/F5001.MWD", own);
                 var form = Start(feed);
+                Assert.Equal(own, File.ReadAllBytes(feed.AmiBroker + "/F5001.MWD").Take(own.Length));
                 var companies = Priv.Get<List<Company>>(form, "companies");
                 byte[] xmaster = File.ReadAllBytes(feed.AmiBroker + "/XMASTER");
                 Assert.Equal((companies.Count + 1) * 150, xmaster.Length);
@@ -95,6 +99,33 @@ namespace RenneBex.Tests
                 form.updateRealtimePrice(ref companies, feed.AmiBroker);
                 Assert.Equal(7 * 28, new FileInfo(mwd).Length);
                 Assert.Equal(124.5f, Bar(mwd, -1, 28)[4]);
+            }
+        }
+
+        [Fact]
+        public void AFolderChangeRebuildsTheNewFolderWithOneWriter()
+        {
+            using (var feed = new Feed())
+            {
+                var form = feed.MainForm();
+                Priv.Set(form, "checksum", "session");
+                var folder = Priv.Control<TextBox>(form, "folderPathTextBox");
+                folder.Text = feed.Folder;
+                var start = new Thread(() => Priv.Call(form, "WriteStockData")) { IsBackground = true };
+                start.Start();
+                // Today's three FPT rows are written only from 02:00 to 22:59.
+                int length = 6 * 16 + (DateTime.Now.Hour > 1 && DateTime.Now.Hour < 23 ? 3 * 16 : 0);
+                string dat = "/AmiBroker/intraday/1/F1.DAT", other = Feed.NewFolder();
+                Assert.True(Priv.Within(30, () => File.Exists(feed.Folder + dat) && new FileInfo(feed.Folder + dat).Length == length));
+
+                folder.Text = other;
+                Priv.Set(form, "changedPath", true);
+                Priv.Set(form, "changedPathIntraday", true);
+                Assert.True(Priv.Within(30, () => File.Exists(other + dat) && new FileInfo(other + dat).Length == length));
+                Thread.Sleep(2000);
+                Priv.Set(form, "checksum", "");
+                Assert.Equal(File.ReadAllBytes(feed.Folder + dat), File.ReadAllBytes(other + dat));
+                Assert.True(start.Join(10000));
             }
         }
 
