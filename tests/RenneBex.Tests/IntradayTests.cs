@@ -62,7 +62,9 @@ namespace RenneBex.Tests
             {
                 var companies = History(feed, out var form);
                 // A second pass finds the last pass's files in temp.
-                Assert.True(System.Threading.Tasks.Task.Run(() => form.updateHistoryIntradayPrice(ref companies, feed.AmiBroker)).Wait(30000));
+                var again = new System.Threading.Thread(() => form.updateHistoryIntradayPrice(ref companies, feed.AmiBroker)) { IsBackground = true };
+                again.Start();
+                Assert.True(again.Join(30000));
                 Assert.Equal(File.ReadAllBytes(feed.Data + "/intraday/FPT.DAT"), File.ReadAllBytes(feed.AmiBroker + "/intraday/1/F1.DAT"));
                 Assert.Equal(new float[] { 5, 261211, 261211 }, MasterEntry(feed.AmiBroker + "/intraday/1/MASTER", "FPT"));
             }
