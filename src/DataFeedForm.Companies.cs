@@ -5,7 +5,6 @@ using System.Net;
 using System.Text;
 
 using System.Windows.Forms;
-using RenneBex.api;
 using RenneBex.objects;
 
 using Newtonsoft.Json;

@@ -15,6 +15,3 @@ namespace RenneBex
         }
     }
 }
-
-// Imported by DataFeedForm.6.cs; nothing in it is used.
-namespace RenneBex.api { }
