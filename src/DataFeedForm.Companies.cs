@@ -33,26 +33,26 @@ namespace RenneBex
                 // The loop trusts totalCount, so "data" must hold at least that many entries.
                 while (i < int.Parse(allCompany.totalCount.ToString()))
                 {
-                    string aaa = allCompany["data"][i]["id"].ToString();
-                    int  companyId = int.Parse(aaa);
-                    string bbb = allCompany["data"][i]["symbol"].ToString();
-                    string ccc = allCompany["data"][i]["company"].ToString();
-                    string ddd = allCompany["data"][i]["stock_exchange_company_id"].ToString();
+                    string id = allCompany["data"][i]["id"].ToString();
+                    int  companyId = int.Parse(id);
+                    string symbol = allCompany["data"][i]["symbol"].ToString();
+                    string name = allCompany["data"][i]["company"].ToString();
+                    string exchangeId = allCompany["data"][i]["stock_exchange_company_id"].ToString();
                     // The key is the lowercased, trimmed symbol. Add throws on a key already
                     // present, including one added by an earlier feed of this call.
-                    this.hashStockExchange.Add(bbb.ToLower().Trim(),allCompany["data"][i]["stock_exchange_company_id"].ToString());
-                    this.hashStockIcb.Add(bbb.ToLower().Trim(), allCompany["data"][i]["icb"].ToString());
-                    this.hashStockName.Add(bbb.ToLower().Trim(), allCompany["data"][i]["company"].ToString());
-                    this.hashStockBookValuePerShare.Add(bbb.ToLower().Trim(), allCompany["data"][i]["BookValuePerShare"].ToString());
-                    this.hashStockForwardEPS.Add(bbb.ToLower().Trim(), allCompany["data"][i]["ForwardEPS"].ToString());
-                    this.hashStockEPS.Add(bbb.ToLower().Trim(), allCompany["data"][i]["EPS"].ToString());
-                    this.hashStockEPSEstCurrentYear.Add(bbb.ToLower().Trim(), allCompany["data"][i]["EPSEstCurrentYear"].ToString());
-                    this.hashStockEPSEstNextYear.Add(bbb.ToLower().Trim(), allCompany["data"][i]["EPSEstNextYear"].ToString());
-                    this.hashStockEPSEstNextQuarter.Add(bbb.ToLower().Trim(), allCompany["data"][i]["EPSEstNextQuarter"].ToString());
-                    this.hashStockProfitMargin.Add(bbb.ToLower().Trim(), allCompany["data"][i]["ProfitMargin"].ToString());
-                    this.hashStockReturnOnAssets.Add(bbb.ToLower().Trim(), allCompany["data"][i]["ReturnOnAssets"].ToString());
-                    this.hashStockReturnOnEquity.Add(bbb.ToLower().Trim(), allCompany["data"][i]["ReturnOnEquity"].ToString());
-                    Company company = new Company(aaa, bbb,  ccc, ddd, false, false, false);
+                    this.hashStockExchange.Add(symbol.ToLower().Trim(),allCompany["data"][i]["stock_exchange_company_id"].ToString());
+                    this.hashStockIcb.Add(symbol.ToLower().Trim(), allCompany["data"][i]["icb"].ToString());
+                    this.hashStockName.Add(symbol.ToLower().Trim(), allCompany["data"][i]["company"].ToString());
+                    this.hashStockBookValuePerShare.Add(symbol.ToLower().Trim(), allCompany["data"][i]["BookValuePerShare"].ToString());
+                    this.hashStockForwardEPS.Add(symbol.ToLower().Trim(), allCompany["data"][i]["ForwardEPS"].ToString());
+                    this.hashStockEPS.Add(symbol.ToLower().Trim(), allCompany["data"][i]["EPS"].ToString());
+                    this.hashStockEPSEstCurrentYear.Add(symbol.ToLower().Trim(), allCompany["data"][i]["EPSEstCurrentYear"].ToString());
+                    this.hashStockEPSEstNextYear.Add(symbol.ToLower().Trim(), allCompany["data"][i]["EPSEstNextYear"].ToString());
+                    this.hashStockEPSEstNextQuarter.Add(symbol.ToLower().Trim(), allCompany["data"][i]["EPSEstNextQuarter"].ToString());
+                    this.hashStockProfitMargin.Add(symbol.ToLower().Trim(), allCompany["data"][i]["ProfitMargin"].ToString());
+                    this.hashStockReturnOnAssets.Add(symbol.ToLower().Trim(), allCompany["data"][i]["ReturnOnAssets"].ToString());
+                    this.hashStockReturnOnEquity.Add(symbol.ToLower().Trim(), allCompany["data"][i]["ReturnOnEquity"].ToString());
+                    Company company = new Company(id, symbol,  name, exchangeId, false, false, false);
                     // Company ids above 100000 are shifted down to start at 3000 and the rest are
                     // offset by 256. For example, id 100005 gives 3005 and id 12 gives 268.
                     company.eodfileNumber = companyId > 100000? companyId-100000 + 3000: companyId + 256;
@@ -68,15 +68,15 @@ namespace RenneBex
                 var i = 0;
                 while (i < int.Parse(allCommondity.totalCount.ToString()))
                 {
-                    string aaa = allCommondity["data"][i]["id"].ToString();
-                    var companyId = int.Parse(aaa);
+                    string id = allCommondity["data"][i]["id"].ToString();
+                    var companyId = int.Parse(id);
                     // The "^" prefix keeps commodity keys apart from company symbols in the shared
                     // exchange table.
-                    string bbb = "^" + allCommondity["data"][i]["symbol"].ToString();
-                    string ccc = allCommondity["data"][i]["company"].ToString();
-                    hashStockExchange.Add(bbb.ToLower().Trim(), "5");
+                    string symbol = "^" + allCommondity["data"][i]["symbol"].ToString();
+                    string name = allCommondity["data"][i]["company"].ToString();
+                    hashStockExchange.Add(symbol.ToLower().Trim(), "5");
 
-                    Company company = new Company(aaa, bbb, ccc, "5", true, false, false);
+                    Company company = new Company(id, symbol, name, "5", true, false, false);
                     // Commodity file numbers are 4000 plus the feed id.
                     company.eodfileNumber = 4000 + companyId;
                     allCompanies.Add(company);
@@ -93,11 +93,11 @@ namespace RenneBex
                 var array = jsonString.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
                 for (var i = 0; i < array.Length; i++)
                 {
-                    var aaa = (200000 + i).ToString();
-                    var bbb = array[i];
-                    var ccc = array[i];
-                    Company company = new Company(aaa, bbb, ccc, "6", false, true, false);
-                    hashStockExchange.Add(bbb.ToLower().Trim(), "6");
+                    var id = (200000 + i).ToString();
+                    var symbol = array[i];
+                    var name = array[i];
+                    Company company = new Company(id, symbol, name, "6", false, true, false);
+                    hashStockExchange.Add(symbol.ToLower().Trim(), "6");
                     company.eodfileNumber =5000+i;
                     allCompanies.Add(company);
                 }
@@ -111,11 +111,11 @@ namespace RenneBex
                 var array = jsonString.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
                 for (var i = 0; i < array.Length; i++)
                 {
-                    var aaa = (300000 + i).ToString();
-                    var bbb = array[i];
-                    var ccc = array[i];
-                    Company company = new Company(aaa, bbb, ccc, "7", false, false, true);
-                    hashStockExchange.Add(bbb.ToLower().Trim(), "7");
+                    var id = (300000 + i).ToString();
+                    var symbol = array[i];
+                    var name = array[i];
+                    Company company = new Company(id, symbol, name, "7", false, false, true);
+                    hashStockExchange.Add(symbol.ToLower().Trim(), "7");
                     company.eodfileNumber = 6000 + i;
                     allCompanies.Add(company);
                 }

@@ -69,37 +69,37 @@ namespace RenneBex
             if (intradayDatas != null)
             {
                 byte[] datToWrite = new byte[intradayDatas.Length * 16];
-                int length = 0;
-                string lastDateAdded = "";
+                int skipped = 0;
+                string lastTime = "";
 
                 for (int i = 0; i < intradayDatas.Length; i++) //loop minutes
                 {
-                    string[] alobuyalosell = intradayDatas[i].Split(new string[] { "-" }, StringSplitOptions.None);
+                    string[] intradayItem = intradayDatas[i].Split(new string[] { "-" }, StringSplitOptions.None);
                     // Minutes at or before the last written time are skipped.
                     // lastTimeMetastockIntraday must hold a number, or int.Parse throws.
-                    if (int.Parse(company.lastTimeMetastockIntraday) >= int.Parse(alobuyalosell[0]))
+                    if (int.Parse(company.lastTimeMetastockIntraday) >= int.Parse(intradayItem[0]))
                     {
-                        length++;
+                        skipped++;
                         continue;
                     }
 
-                    lastDateAdded = alobuyalosell[0];
+                    lastTime = intradayItem[0];
                     // Each 16-byte record holds the date at 0, the time at 4 and the two parsed
                     // values at 8 and 12. en-US parsing expects '.' as the decimal point.
                     CommonFunction.replaceByte(ref datToWrite, CommonFunction.ConvertFloatToMbf4(CommonFunction.DateToSingle(currentDate)), i * 16);
-                    CommonFunction.replaceByte(ref datToWrite, CommonFunction.timeToMBFByte(alobuyalosell[0]), 4 + i * 16);
-                    CommonFunction.replaceByte(ref datToWrite, CommonFunction.ieeeFloatToMBFByte(float.Parse(alobuyalosell[1], CultureInfo.GetCultureInfo("en-US"))), 8 + i * 16);
-                    CommonFunction.replaceByte(ref datToWrite, CommonFunction.ieeeFloatToMBFByte(float.Parse(alobuyalosell[2], CultureInfo.GetCultureInfo("en-US"))), 12 + i * 16);
-                    alobuyalosell = null;
+                    CommonFunction.replaceByte(ref datToWrite, CommonFunction.timeToMBFByte(intradayItem[0]), 4 + i * 16);
+                    CommonFunction.replaceByte(ref datToWrite, CommonFunction.ieeeFloatToMBFByte(float.Parse(intradayItem[1], CultureInfo.GetCultureInfo("en-US"))), 8 + i * 16);
+                    CommonFunction.replaceByte(ref datToWrite, CommonFunction.ieeeFloatToMBFByte(float.Parse(intradayItem[2], CultureInfo.GetCultureInfo("en-US"))), 12 + i * 16);
+                    intradayItem = null;
                 }
 
                 #region lat lai nhung lenh ko co data
-                // Skipped minutes leave zero-filled slots. Dropping the first length slots relies
+                // Skipped minutes leave zero-filled slots. Dropping the first skipped slots relies
                 // on skipped minutes being the leading entries, which holds when times ascend.
-                if (intradayDatas.Length > length)
+                if (intradayDatas.Length > skipped)
                 {
-                    byte[] datToWrite2 = new byte[(intradayDatas.Length - length) * 16];
-                    Buffer.BlockCopy(datToWrite, length * 16, datToWrite2, 0, datToWrite2.Length);
+                    byte[] datToWrite2 = new byte[(intradayDatas.Length - skipped) * 16];
+                    Buffer.BlockCopy(datToWrite, skipped * 16, datToWrite2, 0, datToWrite2.Length);
 
                     int i;
                     // Leading records that are still zero are also trimmed, so gaps at the front
@@ -121,10 +121,10 @@ namespace RenneBex
                         if (!SaveBytesToFile(intradayMSPath, company.intradayMetastockOffset, datToWrite3))
                             return;
 
-                        if (lastDateAdded != "")
+                        if (lastTime != "")
                         {
-                            company.lastTimeMetastockIntraday = lastDateAdded;
-                            lastIntradayDate = lastDateAdded;
+                            company.lastTimeMetastockIntraday = lastTime;
+                            lastIntradayDate = lastTime;
                         }
 
                         // The offset and last time persist on company, so the next call with the

@@ -407,10 +407,10 @@ namespace RenneBex
             long fileLength = new System.IO.FileInfo(fileIntradayToSave).Length;
 
             //Lấy 4 bytes thời gian dòng cuối cùng của file lịch sử
-            byte[] tcdbTempByte = readBytesFromFiles(fileIntradayToSave, 4, (int)(fileLength - 16));
+            byte[] lastRecordBytes = readBytesFromFiles(fileIntradayToSave, 4, (int)(fileLength - 16));
 
-            float tempDate = CommonFunction.ConvertMbf4ToFloat(tcdbTempByte, 1);
-            tcdbTempByte = null;
+            float tempDate = CommonFunction.ConvertMbf4ToFloat(lastRecordBytes, 1);
+            lastRecordBytes = null;
                 if (intradayDatas == null)
                 {
                     // Neu file intraday sai lệch download lại
@@ -433,9 +433,9 @@ namespace RenneBex
                 // place rather than appended twice. Offset 0 is never read as a record.
                 for (Int64 i = fileLength - 16; i >= 16; i -= 16)
                 {
-                    byte[] currentTcdbTempByte = readBytesFromFiles(fileIntradayToSave, 4, (int)i);
-                    tempDate = CommonFunction.ConvertMbf4ToFloat(currentTcdbTempByte, 2);
-                    currentTcdbTempByte = null;
+                    byte[] recordBytes = readBytesFromFiles(fileIntradayToSave, 4, (int)i);
+                    tempDate = CommonFunction.ConvertMbf4ToFloat(recordBytes, 2);
+                    recordBytes = null;
                     if (int.Parse(currentDateStr) - 19000000 == (int)tempDate)
                     {
                         company.intradayOffset = i;
@@ -455,7 +455,7 @@ namespace RenneBex
                 // One 16-byte slot per input row. Slots for skipped rows stay zero.
                 byte[] encoded = new byte[intradayDatas.Length * 16]; // Moi dòng 16 bytes
 
-                int si = 0;
+                int skipped = 0;
                 string lastTime = "";
                 for (int j = 0; j < intradayDatas.Length; j++)
                 {
@@ -466,7 +466,7 @@ namespace RenneBex
                     // tim vi tri tu time
                     if (int.Parse(company.lastTimeIntraday) >= int.Parse(intradayItem[0]))
                     {
-                        si++;
+                        skipped++;
                         continue;
                     }
                     lastTime = intradayItem[0];
@@ -480,23 +480,23 @@ namespace RenneBex
                     //Khối lượng
                     CommonFunction.replaceByte(ref encoded, CommonFunction.ieeeFloatToMBFByte(float.Parse(intradayItem[2], CultureInfo.GetCultureInfo("en-US"))), 12 + j * 16);
                 }
-                if (intradayDatas.Length > si)
+                if (intradayDatas.Length > skipped)
                 {
-                    byte[] toWriteAR = new byte[(intradayDatas.Length - si) * 16];
-                    Buffer.BlockCopy(encoded, si * 16, toWriteAR, 0, toWriteAR.Length); // chép vùng nhớ mới
+                    byte[] toWriteAR = new byte[(intradayDatas.Length - skipped) * 16];
+                    Buffer.BlockCopy(encoded, skipped * 16, toWriteAR, 0, toWriteAR.Length); // chép vùng nhớ mới
 
                     // Remove empty data at start
-                    int last0 = 0;
+                    int emptyBytes = 0;
                     // Skips leading 16-byte slots that are all zero apart from one of the first
                     // two bytes. These are slots left empty for rows that were skipped above.
-                    for (; last0 < toWriteAR.Length; last0 += 16){
-                        if ((toWriteAR[last0] == 0 || toWriteAR[last0 + 1] == 0) &&
-                            toWriteAR[last0 + 2] == 0 && toWriteAR[last0 + 3] == 0 && toWriteAR[last0 + 4] == 0 &&
-                            toWriteAR[last0 + 5] == 0 && toWriteAR[last0 + 6] == 0 && toWriteAR[last0 + 7] == 0 &&
-                            toWriteAR[last0 + 8] == 0 &&
-                            toWriteAR[last0 + 9] == 0 && toWriteAR[last0 + 10] == 0 && toWriteAR[last0 + 11] == 0 &&
-                            toWriteAR[last0 + 12] == 0 && toWriteAR[last0 + 13] == 0 && toWriteAR[last0 + 14] == 0 && 
-                            toWriteAR[last0 + 15] == 0
+                    for (; emptyBytes < toWriteAR.Length; emptyBytes += 16){
+                        if ((toWriteAR[emptyBytes] == 0 || toWriteAR[emptyBytes + 1] == 0) &&
+                            toWriteAR[emptyBytes + 2] == 0 && toWriteAR[emptyBytes + 3] == 0 && toWriteAR[emptyBytes + 4] == 0 &&
+                            toWriteAR[emptyBytes + 5] == 0 && toWriteAR[emptyBytes + 6] == 0 && toWriteAR[emptyBytes + 7] == 0 &&
+                            toWriteAR[emptyBytes + 8] == 0 &&
+                            toWriteAR[emptyBytes + 9] == 0 && toWriteAR[emptyBytes + 10] == 0 && toWriteAR[emptyBytes + 11] == 0 &&
+                            toWriteAR[emptyBytes + 12] == 0 && toWriteAR[emptyBytes + 13] == 0 && toWriteAR[emptyBytes + 14] == 0 && 
+                            toWriteAR[emptyBytes + 15] == 0
                             )
                         {
                             continue;
@@ -504,10 +504,10 @@ namespace RenneBex
                         break;
                     }
 
-                    if(toWriteAR.Length > last0)
+                    if(toWriteAR.Length > emptyBytes)
                     {
-                        byte[] tempAR = new byte[toWriteAR.Length - last0];
-                        Buffer.BlockCopy(toWriteAR, last0, tempAR, 0, tempAR.Length);
+                        byte[] tempAR = new byte[toWriteAR.Length - emptyBytes];
+                        Buffer.BlockCopy(toWriteAR, emptyBytes, tempAR, 0, tempAR.Length);
                         // Overwrites the file from intradayOffset onward. Only a write that
                         // succeeded advances the offset and times, so the next poll continues
                         // after the bytes written.
@@ -528,24 +528,24 @@ namespace RenneBex
                         // Update master
                         long fileLen = new System.IO.FileInfo(fileIntradayToSave).Length;
                         //Lấy 4 bytes thời gian dòng cuối cùng của file lịch sử
-                        byte[] tcdbTempBytes = readBytesFromFiles(fileIntradayToSave, 4, (int)(fileLen - 16));
-                        float tempDate1 = CommonFunction.ConvertMbf4ToFloat(tcdbTempBytes, 3);
+                        byte[] lastDateBytes = readBytesFromFiles(fileIntradayToSave, 4, (int)(fileLen - 16));
+                        float lastDate = CommonFunction.ConvertMbf4ToFloat(lastDateBytes, 3);
 
-                        byte[] endVolBytes = readBytesFromFiles(fileIntradayToSave, 4, (16));
-                        float endVol = CommonFunction.ConvertMbf4ToFloat(endVolBytes, 4);
+                        byte[] firstDateBytes = readBytesFromFiles(fileIntradayToSave, 4, (16));
+                        float firstDate = CommonFunction.ConvertMbf4ToFloat(firstDateBytes, 4);
 
                         
                         // The record count passed to the master is the file length in records
                         // minus one, because the first 16 bytes are not a data record.
-                        editMaster(pathMasterIntraday, company.symbol, (int)(fileLen / 16) - 1, ((int)(endVol > 1000000 ? endVol - 1000000 : endVol )).ToString(), ((int)( tempDate1 > 1000000 ? tempDate1- 1000000 : tempDate1)).ToString());
-                        tcdbTempBytes = null;
-                        endVolBytes = null;
+                        editMaster(pathMasterIntraday, company.symbol, (int)(fileLen / 16) - 1, ((int)(firstDate > 1000000 ? firstDate - 1000000 : firstDate )).ToString(), ((int)( lastDate > 1000000 ? lastDate- 1000000 : lastDate)).ToString());
+                        lastDateBytes = null;
+                        firstDateBytes = null;
 
                         // Update the record count (16-byte records, the header included)
                         if (company.intradayOffset > 32)
                         {
-                            byte[] asaas = encrypt.CommonFunction.intToShort((int)(company.intradayOffset / 16));
-                            SaveBytesToFile(fileIntradayToSave, 2, asaas);
+                            byte[] recordCountBytes = encrypt.CommonFunction.intToShort((int)(company.intradayOffset / 16));
+                            SaveBytesToFile(fileIntradayToSave, 2, recordCountBytes);
                         }
                     }
                 } 

@@ -10,7 +10,7 @@ namespace RenneBex.objects
         public int volume;
         public float close;
         // The YYYYMMDD date of that close.
-        public int dateOfLove;
+        public int date;
         // Set by updateHistoryPrice: the local MWD file, where to fetch it from, and whether its
         // last bar already matches this entry.
         public String eodFilePath = "";
@@ -21,7 +21,7 @@ namespace RenneBex.objects
         {
             this.volume = volume;
             this.close = close;
-            this.dateOfLove = int.Parse(date);
+            this.date = int.Parse(date);
         }
     }
 }
