@@ -55,7 +55,7 @@ namespace RenneBex
                     Company company = new Company(id, symbol,  name, exchangeId, false, false, false);
                     // Company ids above 100000 are shifted down to start at 3000 and the rest are
                     // offset by 256. For example, id 100005 gives 3005 and id 12 gives 268.
-                    company.eodfileNumber = companyId > 100000? companyId-100000 + 3000: companyId + 256;
+                    company.eodFileNumber = companyId > 100000? companyId-100000 + 3000: companyId + 256;
                     allCompanies.Add(company);
                     i++;
                 }
@@ -63,22 +63,22 @@ namespace RenneBex
             using (var client = new WebClient())
             {
                 client.Encoding = Encoding.UTF8;
-                var jsonString = client.DownloadString(COMMONDITY_NAME_URL);
-                dynamic allCommondity = JObject.Parse(jsonString);
+                var jsonString = client.DownloadString(COMMODITY_NAME_URL);
+                dynamic allCommodity = JObject.Parse(jsonString);
                 var i = 0;
-                while (i < int.Parse(allCommondity.totalCount.ToString()))
+                while (i < int.Parse(allCommodity.totalCount.ToString()))
                 {
-                    string id = allCommondity["data"][i]["id"].ToString();
+                    string id = allCommodity["data"][i]["id"].ToString();
                     var companyId = int.Parse(id);
                     // The "^" prefix keeps commodity keys apart from company symbols in the shared
                     // exchange table.
-                    string symbol = "^" + allCommondity["data"][i]["symbol"].ToString();
-                    string name = allCommondity["data"][i]["company"].ToString();
+                    string symbol = "^" + allCommodity["data"][i]["symbol"].ToString();
+                    string name = allCommodity["data"][i]["company"].ToString();
                     hashStockExchange.Add(symbol.ToLower().Trim(), "5");
 
                     Company company = new Company(id, symbol, name, "5", true, false, false);
                     // Commodity file numbers are 4000 plus the feed id.
-                    company.eodfileNumber = 4000 + companyId;
+                    company.eodFileNumber = 4000 + companyId;
                     allCompanies.Add(company);
                     i++;
                 }
@@ -98,7 +98,7 @@ namespace RenneBex
                     var name = array[i];
                     Company company = new Company(id, symbol, name, "6", false, true, false);
                     hashStockExchange.Add(symbol.ToLower().Trim(), "6");
-                    company.eodfileNumber =5000+i;
+                    company.eodFileNumber =5000+i;
                     allCompanies.Add(company);
                 }
             }
@@ -116,7 +116,7 @@ namespace RenneBex
                     var name = array[i];
                     Company company = new Company(id, symbol, name, "7", false, false, true);
                     hashStockExchange.Add(symbol.ToLower().Trim(), "7");
-                    company.eodfileNumber = 6000 + i;
+                    company.eodFileNumber = 6000 + i;
                     allCompanies.Add(company);
                 }
             }

@@ -23,15 +23,15 @@ namespace RenneBex
             this.logoutBt = new System.Windows.Forms.Button();
             this.minimizeBT = new System.Windows.Forms.Button();
             this.selectBT = new System.Windows.Forms.Button();
-            this.versionLB1 = new System.Windows.Forms.Label();
+            this.websiteLB = new System.Windows.Forms.Label();
             this.statusLB = new System.Windows.Forms.Label();
             this.newsPanel = new System.Windows.Forms.Panel();
             this.notifyIcon = new System.Windows.Forms.NotifyIcon(this.components);
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.sttIntradayLb = new System.Windows.Forms.Label();
-            this.label3 = new System.Windows.Forms.Label();
-            this.vipTB = new System.Windows.Forms.Label();
-            this.nameTB = new System.Windows.Forms.Label();
+            this.renewLB = new System.Windows.Forms.Label();
+            this.vipLB = new System.Windows.Forms.Label();
+            this.nameLB = new System.Windows.Forms.Label();
             this.versionLB = new System.Windows.Forms.Label();
             this.SuspendLayout();
             this.startButton.BackColor = System.Drawing.Color.FromArgb(37, 127, 69);
@@ -58,7 +58,7 @@ namespace RenneBex
             this.folderPathTextBox.Size = new System.Drawing.Size(208, 29);
             this.folderPathTextBox.TabIndex = 3;
             this.folderPathTextBox.Text = "C:\\ami";
-            this.folderPathTextBox.MouseDown += new System.Windows.Forms.MouseEventHandler(this.LoginForm_MouseDown);
+            this.folderPathTextBox.MouseDown += new System.Windows.Forms.MouseEventHandler(this.DataFeedForm_MouseDown);
             this.folderPathTextBox.MouseEnter += new System.EventHandler(this.folderPathTextBox_MouseHover);
             this.folderPathTextBox.MouseHover += new System.EventHandler(this.folderPathTextBox_MouseHover);
             // 
@@ -200,19 +200,19 @@ namespace RenneBex
             this.selectBT.UseVisualStyleBackColor = false;
             this.selectBT.Click += new System.EventHandler(this.selectBT_Click);
             // 
-            // versionLB1
+            // websiteLB
             // 
-            this.versionLB1.AutoSize = true;
-            this.versionLB1.BackColor = System.Drawing.Color.FromArgb(39, 133, 54);
-            this.versionLB1.Font = new System.Drawing.Font("Segoe UI Semibold", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.versionLB1.ForeColor = System.Drawing.SystemColors.ButtonHighlight;
-            this.versionLB1.Location = new System.Drawing.Point(112, 630);
-            this.versionLB1.Name = "versionLB1";
-            this.versionLB1.Size = new System.Drawing.Size(152, 21);
-            this.versionLB1.TabIndex = 11;
-            this.versionLB1.Text = "livefeed.example";
-            this.versionLB1.Click += new System.EventHandler(this.label1_Click);
-            this.versionLB1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.LoginForm_MouseDown);
+            this.websiteLB.AutoSize = true;
+            this.websiteLB.BackColor = System.Drawing.Color.FromArgb(39, 133, 54);
+            this.websiteLB.Font = new System.Drawing.Font("Segoe UI Semibold", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.websiteLB.ForeColor = System.Drawing.SystemColors.ButtonHighlight;
+            this.websiteLB.Location = new System.Drawing.Point(112, 630);
+            this.websiteLB.Name = "websiteLB";
+            this.websiteLB.Size = new System.Drawing.Size(152, 21);
+            this.websiteLB.TabIndex = 11;
+            this.websiteLB.Text = "livefeed.example";
+            this.websiteLB.Click += new System.EventHandler(this.websiteLB_Click);
+            this.websiteLB.MouseDown += new System.Windows.Forms.MouseEventHandler(this.DataFeedForm_MouseDown);
             // 
             // statusLB
             // 
@@ -255,43 +255,43 @@ namespace RenneBex
             this.sttIntradayLb.TabIndex = 15;
             this.sttIntradayLb.Text = "...";
             // 
-            // label3
+            // renewLB
             // 
-            this.label3.AutoSize = true;
-            this.label3.BackColor = System.Drawing.Color.Transparent;
-            this.label3.Font = new System.Drawing.Font("Segoe UI Semibold", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.label3.ForeColor = System.Drawing.Color.Yellow;
-            this.label3.Location = new System.Drawing.Point(124, 222);
-            this.label3.Name = "label3";
-            this.label3.Size = new System.Drawing.Size(169, 21);
-            this.label3.TabIndex = 17;
-            this.label3.Text = "CLICK GIA HẠN NGAY";
-            this.label3.Click += new System.EventHandler(this.label3_Click);
+            this.renewLB.AutoSize = true;
+            this.renewLB.BackColor = System.Drawing.Color.Transparent;
+            this.renewLB.Font = new System.Drawing.Font("Segoe UI Semibold", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.renewLB.ForeColor = System.Drawing.Color.Yellow;
+            this.renewLB.Location = new System.Drawing.Point(124, 222);
+            this.renewLB.Name = "renewLB";
+            this.renewLB.Size = new System.Drawing.Size(169, 21);
+            this.renewLB.TabIndex = 17;
+            this.renewLB.Text = "CLICK GIA HẠN NGAY";
+            this.renewLB.Click += new System.EventHandler(this.renewLB_Click);
             // 
-            // vipTB
+            // vipLB
             // 
-            this.vipTB.AutoSize = true;
-            this.vipTB.BackColor = System.Drawing.Color.Transparent;
-            this.vipTB.Font = new System.Drawing.Font("Segoe UI Semibold", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.vipTB.ForeColor = System.Drawing.Color.Yellow;
-            this.vipTB.Location = new System.Drawing.Point(124, 198);
-            this.vipTB.Name = "vipTB";
-            this.vipTB.Size = new System.Drawing.Size(190, 21);
-            this.vipTB.TabIndex = 18;
-            this.vipTB.Text = "Bạn là VIP tới: 12/12/2019";
-            this.vipTB.Click += new System.EventHandler(this.vipTB_Click);
+            this.vipLB.AutoSize = true;
+            this.vipLB.BackColor = System.Drawing.Color.Transparent;
+            this.vipLB.Font = new System.Drawing.Font("Segoe UI Semibold", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.vipLB.ForeColor = System.Drawing.Color.Yellow;
+            this.vipLB.Location = new System.Drawing.Point(124, 198);
+            this.vipLB.Name = "vipLB";
+            this.vipLB.Size = new System.Drawing.Size(190, 21);
+            this.vipLB.TabIndex = 18;
+            this.vipLB.Text = "Bạn là VIP tới: 12/12/2019";
+            this.vipLB.Click += new System.EventHandler(this.vipLB_Click);
             // 
-            // nameTB
+            // nameLB
             // 
-            this.nameTB.AutoSize = true;
-            this.nameTB.BackColor = System.Drawing.Color.Transparent;
-            this.nameTB.Font = new System.Drawing.Font("Segoe UI Semibold", 18F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.nameTB.ForeColor = System.Drawing.Color.White;
-            this.nameTB.Location = new System.Drawing.Point(122, 163);
-            this.nameTB.Name = "nameTB";
-            this.nameTB.Size = new System.Drawing.Size(170, 32);
-            this.nameTB.TabIndex = 19;
-            this.nameTB.Text = "Nguyễn Văn A";
+            this.nameLB.AutoSize = true;
+            this.nameLB.BackColor = System.Drawing.Color.Transparent;
+            this.nameLB.Font = new System.Drawing.Font("Segoe UI Semibold", 18F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.nameLB.ForeColor = System.Drawing.Color.White;
+            this.nameLB.Location = new System.Drawing.Point(122, 163);
+            this.nameLB.Name = "nameLB";
+            this.nameLB.Size = new System.Drawing.Size(170, 32);
+            this.nameLB.TabIndex = 19;
+            this.nameLB.Text = "Nguyễn Văn A";
             // 
             // versionLB
             // 
@@ -312,10 +312,10 @@ namespace RenneBex
             this.BackgroundImage = global::RenneBex.Properties.Resources.design_mainform_background2;
             this.ClientSize = new System.Drawing.Size(750, 660);
             this.Controls.Add(this.versionLB);
-            this.Controls.Add(this.nameTB);
-            this.Controls.Add(this.vipTB);
+            this.Controls.Add(this.nameLB);
+            this.Controls.Add(this.vipLB);
             this.Controls.Add(this.amiBt);
-            this.Controls.Add(this.label3);
+            this.Controls.Add(this.renewLB);
             this.Controls.Add(this.pluginBT);
             this.Controls.Add(this.askBT);
             this.Controls.Add(this.logoutBt);
@@ -325,7 +325,7 @@ namespace RenneBex
             this.Controls.Add(this.newsPanel);
             this.Controls.Add(this.CloseBT);
             this.Controls.Add(this.statusLB);
-            this.Controls.Add(this.versionLB1);
+            this.Controls.Add(this.websiteLB);
             this.Controls.Add(this.selectBT);
             this.Controls.Add(this.startButton);
             this.Controls.Add(this.cbLabel);
@@ -337,8 +337,8 @@ namespace RenneBex
             this.Name = "DataFeedForm";
             this.Text = "RenneBex";
             this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.DataFeedForm_FormClosed);
-            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.LoginForm_MouseDown);
-            this.Resize += new System.EventHandler(this.TrayMinimizerForm_Resize);
+            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.DataFeedForm_MouseDown);
+            this.Resize += new System.EventHandler(this.DataFeedForm_Resize);
             this.ResumeLayout(false);
             this.PerformLayout();
 
@@ -356,15 +356,15 @@ namespace RenneBex
         private System.Windows.Forms.Button logoutBt;
         private System.Windows.Forms.Button minimizeBT;
         private System.Windows.Forms.Button selectBT;
-        private System.Windows.Forms.Label versionLB1;
+        private System.Windows.Forms.Label websiteLB;
         private System.Windows.Forms.Label statusLB;
         private System.Windows.Forms.Panel newsPanel;
         private System.Windows.Forms.NotifyIcon notifyIcon;
         private System.Windows.Forms.ToolTip toolTip1;
         private System.Windows.Forms.Label sttIntradayLb;
-        private System.Windows.Forms.Label label3;
-        private System.Windows.Forms.Label vipTB;
-        private System.Windows.Forms.Label nameTB;
+        private System.Windows.Forms.Label renewLB;
+        private System.Windows.Forms.Label vipLB;
+        private System.Windows.Forms.Label nameLB;
         private System.Windows.Forms.Label versionLB;
     }
 }

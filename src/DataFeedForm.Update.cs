@@ -219,7 +219,7 @@ namespace RenneBex
         }
         private void setStatusCompanyDC(String company)
         {
-            SetControlPropertyThreadSafe(statusLB, "Text", STT_UPDATING_DC__PROGRESS + company);
+            SetControlPropertyThreadSafe(statusLB, "Text", STT_UPDATING_DC_PROGRESS + company);
         }
 
         /// <summary>
@@ -303,7 +303,7 @@ namespace RenneBex
             startButton.BackgroundImage = Properties.Resources.design_mainform_startBT;
         }
 
-        private void TrayMinimizerForm_Resize(object sender, EventArgs e)
+        private void DataFeedForm_Resize(object sender, EventArgs e)
         {
             this.notifyIcon.BalloonTipTitle = "WELRERIX Live Data";
             this.notifyIcon.BalloonTipText = "Bạn có thể bật lại WELRERIX  Live Data từ khay hệ thống";

@@ -73,7 +73,7 @@ namespace RenneBex
                 return;
             }
             // DataFeedForm.getUsername reads the email back to check the session.
-            Registry.SetValue(DataFeedForm.KEY_USERNAME_NAME, DataFeedForm.KEY_USERNAME_NAME_NAME, email);
+            Registry.SetValue(DataFeedForm.KEY_REGISTRY_PATH, DataFeedForm.KEY_USERNAME_NAME, email);
             messageLB.Text = "";
             mainForm = new DataFeedForm(this, (String)reply["checksum"], (String)reply["name"], (String)reply["vip"]);
             mainForm.Show();

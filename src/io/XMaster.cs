@@ -26,9 +26,9 @@ namespace RenneBex.io
                 Master.putText(xmaster, company.symbol, entry + 1, 15, 0);
                 Master.putText(xmaster, company.name, entry + 16, 45, 0);
                 xmaster[entry + 62] = (byte)'D';
-                BitConverter.GetBytes((ushort)company.eodfileNumber).CopyTo(xmaster, entry + 65);
+                BitConverter.GetBytes((ushort)company.eodFileNumber).CopyTo(xmaster, entry + 65);
                 xmaster[entry + 70] = 0x3F; // date, open, high, low, close, volume
-                lastFile = Math.Max(lastFile, company.eodfileNumber);
+                lastFile = Math.Max(lastFile, company.eodFileNumber);
             }
             byte[] header = { 0x5D, 0xFE, (byte)'X', (byte)'M' };
             header.CopyTo(xmaster, 0);

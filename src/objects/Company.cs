@@ -16,8 +16,8 @@ namespace RenneBex.objects
         public bool isCoveredWarrant;
         public bool isDerivative;
 
-        // End-of-day: F{eodfileNumber}.MWD under AmiBroker, and the MetaStock EOD file once mapped.
-        public int eodfileNumber;
+        // End-of-day: F{eodFileNumber}.MWD under AmiBroker, and the MetaStock EOD file once mapped.
+        public int eodFileNumber;
         public String eodMetastockPath = "";
 
         // Intraday: F{intradayFileNumber}.DAT in AmiBroker/intraday/{intradayPath}, and the
@@ -31,9 +31,9 @@ namespace RenneBex.objects
         public String lastTimeMetastockIntraday = "000000";
 
         // The last bar written by updateRealtimePrice, to skip unchanged quotes.
-        public float lastOpen, lastHight, lastLow, lastClose;
+        public float lastOpen, lastHigh, lastLow, lastClose;
         public long lastVolume;
-        public float lastOpenMetastock, lastHightMetastock, lastLowMetastock, lastCloseMetastock;
+        public float lastOpenMetastock, lastHighMetastock, lastLowMetastock, lastCloseMetastock;
         public long lastVolumeMetastock;
 
         public Company(String id, String symbol, String name, String exchangeId, bool isCommodity, bool isCoveredWarrant, bool isDerivative)

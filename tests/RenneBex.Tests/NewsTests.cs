@@ -15,7 +15,7 @@ namespace RenneBex.Tests
             {
                 var form = ui.Run(() => { var main = feed.MainForm(); main.Show(); return main; });
                 var titles = ui.Run(() => Priv.Get<ArrayList>(form, "newsTitleLabelList"));
-                var notice = ui.Run(() => Priv.Get<NotificationForm>(form, "notiF"));
+                var notice = ui.Run(() => Priv.Get<NotificationForm>(form, "notificationForm"));
                 Assert.True(Priv.Within(10, () => ui.Run(() => ((Button)titles[4]).Text) == "Vinamilk chốt quyền trả cổ tức tiền mặt"));
                 Assert.Equal("VN-Index tăng điểm phiên sáng", ui.Run(() => ((Button)titles[0]).Text));
                 Assert.False(ui.Run(() => notice.Visible));

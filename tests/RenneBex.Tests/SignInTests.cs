@@ -31,9 +31,9 @@ namespace RenneBex.Tests
                 var main = ui.Run(() => Priv.Get<DataFeedForm>(login, "mainForm"));
                 Assert.NotNull(main);
                 Assert.True(ui.Run(() => main.Visible && !login.Visible));
-                Assert.Equal("Nguyễn Văn Demo", ui.Run(() => Priv.Control<Label>(main, "nameTB").Text));
-                Assert.Equal("Bạn là VIP tới: 31/12/2027", ui.Run(() => Priv.Control<Label>(main, "vipTB").Text));
-                Assert.Equal("demo@example.com", Registry.GetValue(DataFeedForm.KEY_USERNAME_NAME, DataFeedForm.KEY_USERNAME_NAME_NAME, ""));
+                Assert.Equal("Nguyễn Văn Demo", ui.Run(() => Priv.Control<Label>(main, "nameLB").Text));
+                Assert.Equal("Bạn là VIP tới: 31/12/2027", ui.Run(() => Priv.Control<Label>(main, "vipLB").Text));
+                Assert.Equal("demo@example.com", Registry.GetValue(DataFeedForm.KEY_REGISTRY_PATH, DataFeedForm.KEY_USERNAME_NAME, ""));
             }
         }
 

@@ -46,7 +46,7 @@ namespace RenneBex.Tests
                 // A folder change calls it again on the filled tables.
                 var companies = form.getAllCompany();
                 Assert.Equal(new[] { "FPT", "VNM", "HPG", "^GOLD", "CFPT2401", "CVNM2402", "VN30F2501" }, companies.Select(c => c.symbol));
-                Assert.Equal(new[] { 268, 291, 3005, 4001, 5000, 5001, 6000 }, companies.Select(c => c.eodfileNumber));
+                Assert.Equal(new[] { 268, 291, 3005, 4001, 5000, 5001, 6000 }, companies.Select(c => c.eodFileNumber));
                 var exchange = Priv.Get<Dictionary<string, string>>(form, "hashStockExchange");
                 Assert.Equal(new[] { "1", "1", "1", "5", "6", "6", "7" }, companies.Select(c => exchange[c.symbol.ToLower()]));
                 Assert.Equal("Công ty Cổ phần FPT", Priv.Get<Dictionary<string, string>>(form, "hashStockName")["fpt"]);
@@ -71,7 +71,7 @@ namespace RenneBex.Tests
                 {
                     int entry = (i + 1) * 150;
                     Assert.Equal(companies[i].symbol, System.Text.Encoding.ASCII.GetString(xmaster, entry + 1, 15).TrimEnd('\0'));
-                    Assert.Equal(companies[i].eodfileNumber, BitConverter.ToUInt16(xmaster, entry + 65));
+                    Assert.Equal(companies[i].eodFileNumber, BitConverter.ToUInt16(xmaster, entry + 65));
                     bool archived = File.Exists(feed.Data + "/eod/" + companies[i].symbol + ".MWD");
                     Assert.Equal(archived ? 20261207 : 0, BitConverter.ToInt32(xmaster, entry + 104));
                     Assert.Equal(archived ? 20261211 : 0, BitConverter.ToInt32(xmaster, entry + 108));
