@@ -43,7 +43,7 @@ namespace RenneBex
                 dynamic stock = objBroker.Stocks;
                 dynamic market = objBroker.Markets;
 
-                string stMarket = DownloadString(DataFeedForm.URL_MARKET);
+                string stMarket = DownloadString(URL_MARKET);
 
                 // Empty entries are kept so positions stay aligned. For example, "A||B" names
                 // markets 0, 1 and 2 as "A", "" and "B".

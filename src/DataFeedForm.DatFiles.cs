@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Newtonsoft.Json;
 using System.IO;
 using RenneBex.encrypt;
+using RenneBex.io;
 using RenneBex.objects;
 using System.Globalization;
 using System.Collections.Concurrent;
@@ -11,7 +12,7 @@ namespace RenneBex
 {
     public partial class DataFeedForm : Form
     {
-        public void writeDATMetaStockIntraday(ref RenneBex.objects.Company company, string currentDateStr, string[] intradayDatas = null)
+        public void writeDATMetaStockIntraday(ref Company company, string currentDateStr, string[] intradayDatas = null)
         {
             // Throws FormatException unless the string is exactly yyyyMMdd.
             DateTime currentDate = DateTime.ParseExact(currentDateStr, "yyyyMMdd", CultureInfo.InvariantCulture);
@@ -31,7 +32,7 @@ namespace RenneBex
             // throws.
             byte[] last4byteFile = readBytesFromFiles(intradayMSPath, 4, (int)(currentSize - 16));
 
-            float lastFloatDate = CommonFunction.ConvertMbf4ToFloat(last4byteFile, 5);
+            float lastFloatDate = CommonFunction.ConvertMbf4ToFloat(last4byteFile);
             last4byteFile = null;
 
             // Walk back from the last 16-byte record while records carry today's date, so the
@@ -42,7 +43,7 @@ namespace RenneBex
                 for (long i = currentSize - 16; i >= 16; i -= 16)
                 {
                     byte[] byteOffset = readBytesFromFiles(intradayMSPath, 4, (int)i);
-                    float floatDateOffset = CommonFunction.ConvertMbf4ToFloat(byteOffset, 6);
+                    float floatDateOffset = CommonFunction.ConvertMbf4ToFloat(byteOffset);
                     byteOffset = null;
 
                     // The record date is truncated to an int and compared with the yyyyMMdd
@@ -137,15 +138,15 @@ namespace RenneBex
 
                         long mCurrentSize = new FileInfo(intradayMSPath).Length;
                         byte[] mLast4byteFile = readBytesFromFiles(intradayMSPath, 4, (int)(mCurrentSize - 16));
-                        float mLastFloatMax = CommonFunction.ConvertMbf4ToFloat(mLast4byteFile, 7);
+                        float mLastFloatMax = CommonFunction.ConvertMbf4ToFloat(mLast4byteFile);
 
                         byte[] mFirst4byteFile = readBytesFromFiles(intradayMSPath, 4, 16);
-                        float mFirstFloatMin = CommonFunction.ConvertMbf4ToFloat(mFirst4byteFile, 8);
+                        float mFirstFloatMin = CommonFunction.ConvertMbf4ToFloat(mFirst4byteFile);
 
                         // The count excludes record 0. Dates above 1000000 lose that amount, e.g.
                         // 1240115 becomes 240115. The range is read after the write, so it covers
                         // the new records.
-                        editMaster(masterMsFile, company.symbol, (int)(mCurrentSize) / 16 - 1, ((int)(mFirstFloatMin > 1000000 ? mFirstFloatMin - 1000000 : mFirstFloatMin)).ToString(), ((int)(mLastFloatMax > 1000000 ? mLastFloatMax - 1000000 : mLastFloatMax)).ToString());
+                        editMaster(masterMsFile, company.symbol, (int)mCurrentSize / 16 - 1, ((int)(mFirstFloatMin > 1000000 ? mFirstFloatMin - 1000000 : mFirstFloatMin)).ToString(), ((int)(mLastFloatMax > 1000000 ? mLastFloatMax - 1000000 : mLastFloatMax)).ToString());
 
                         mLast4byteFile = null;
                         mFirst4byteFile = null;
@@ -164,7 +165,7 @@ namespace RenneBex
             #endregion
 
         }
-        private bool reDownloadIntraday(ref RenneBex.objects.Company company, string folderPath)
+        private bool reDownloadIntraday(ref Company company, string folderPath)
         {
 
             try
@@ -187,14 +188,14 @@ namespace RenneBex
                     {
                         long currentSize = new FileInfo(saveFile).Length;
                         byte[] last4byteFile = readBytesFromFiles(saveFile, 4, (int)(currentSize - 16));
-                        float lastFloatMax = CommonFunction.ConvertMbf4ToFloat(last4byteFile, 9);
+                        float lastFloatMax = CommonFunction.ConvertMbf4ToFloat(last4byteFile);
 
                         byte[] first4byteFile = readBytesFromFiles(saveFile, 4, 16);
-                        float firstFloatMin = CommonFunction.ConvertMbf4ToFloat(first4byteFile, 10);
+                        float firstFloatMin = CommonFunction.ConvertMbf4ToFloat(first4byteFile);
 
                         // Unlike the append path, 1000000 is subtracted from both dates
                         // unconditionally.
-                        editMaster(masterFilePath, company.symbol, (int)(currentSize) / 16 - 1, ((int)(firstFloatMin - 1000000)).ToString(), ((int)(lastFloatMax - 1000000)).ToString());
+                        editMaster(masterFilePath, company.symbol, (int)currentSize / 16 - 1, ((int)(firstFloatMin - 1000000)).ToString(), ((int)(lastFloatMax - 1000000)).ToString());
                         last4byteFile = null;
                         first4byteFile = null;
                     }
@@ -224,9 +225,9 @@ namespace RenneBex
                     long masterFileSize = new FileInfo(masterFilePath).Length;
                     // MASTER holds 53-byte records, and record 0 is skipped. Only the first
                     // matching symbol is updated.
-                    for (int i = 1; i < masterFileSize / 53; i++)
+                    for (int i = 1; i < masterFileSize / Master.RECORD_LENGTH; i++)
                     {
-                        char[] symbolOnMaster = readCharsFromFiles(masterFilePath, 14, i * 53 + 36);
+                        char[] symbolOnMaster = readCharsFromFiles(masterFilePath, 14, i * Master.RECORD_LENGTH + 36);
                         string symbolOnMasterStr = new string(symbolOnMaster);
                         symbolOnMasterStr = symbolOnMasterStr.Trim().Replace("\0", string.Empty);
                         symbolOnMaster = null;
@@ -236,15 +237,15 @@ namespace RenneBex
                         {
                             // The cast keeps only the low 8 bits, so 300 candles is stored as 44.
                             byte[] candleCountBytes = new byte[1] { (byte)candleCount };
-                            SaveBytesToFile(masterFilePath, i * 53 + 3, candleCountBytes);
+                            SaveBytesToFile(masterFilePath, i * Master.RECORD_LENGTH + 3, candleCountBytes);
                             candleCountBytes = null;
 
 
 
                             byte[] startDateBytes = CommonFunction.dateToMBFByte(startDate);
                             byte[] endDateBytes = CommonFunction.dateToMBFByte(endDate);
-                            SaveBytesToFile(masterFilePath, i * 53 + 25, startDateBytes);
-                            SaveBytesToFile(masterFilePath, i * 53 + 29, endDateBytes);
+                            SaveBytesToFile(masterFilePath, i * Master.RECORD_LENGTH + 25, startDateBytes);
+                            SaveBytesToFile(masterFilePath, i * Master.RECORD_LENGTH + 29, endDateBytes);
 
 
                             break;

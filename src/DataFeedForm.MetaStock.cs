@@ -29,7 +29,7 @@ namespace RenneBex
                     deleteDirectory(string.Format("{0}/MetaStock", folderPathTextBox.Text));
                     using (WebClient wc = new WebClient())
                     {
-                        wc.DownloadFile((string.Format(METASTOCK_ZIP_URL)), zipFilePath);
+                        wc.DownloadFile(METASTOCK_ZIP_URL, zipFilePath);
                         ZipFile.ExtractToDirectory(zipFilePath, folderPathTextBox.Text);
 
                         foreach (var file in Directory.EnumerateFiles(string.Format("{0}/MetaStock/EOD", folderPathTextBox.Text), "MASTER", SearchOption.AllDirectories))

@@ -44,13 +44,12 @@ namespace RenneBex
                     
                     DateTime doneDownload = DateTime.Now;
 
-                    JObject rss = JObject.Parse(returnString);
-                    string currentDateStr = rss["date"].ToString();
+                    JObject reply = JObject.Parse(returnString);
+                    string currentDateStr = reply["date"].ToString();
 
                     DateTime doneParse = DateTime.Now;
 
-                    JObject toTJSON = JObject.Parse(returnString);
-                    JObject data = toTJSON.Value<JObject>("data");
+                    JObject data = reply.Value<JObject>("data");
                     foreach (var detail in data)
                     {
                         string companySym = detail.Key;
@@ -95,18 +94,18 @@ namespace RenneBex
                     {
                         if (process.ProcessName.Contains("AmiBroker"))
                         {
-                            NativeMethod.SendMessage(process.MainWindowHandle, 14024u, System.IntPtr.Zero, System.IntPtr.Zero);
+                            NativeMethod.SendMessage(process.MainWindowHandle, 14024u, IntPtr.Zero, IntPtr.Zero);
                         }
                         process.Dispose();
                     }
 
-                    SetControlPropertyThreadSafe(sttIntradayLb, "Text", String.Format(STT_UPDATING_INTRADAY));
+                    SetControlPropertyThreadSafe(sttIntradayLb, "Text", STT_UPDATING_INTRADAY);
                     Thread.Sleep(100);
                     logToFile("Check_Write_Intraday", startTime.ToString() + "-" + doneDownload.ToString() + "-" + doneParse.ToString() + "-" + doneWriteDat.ToString(), false);
                 }
                 catch (Exception ex)
                 {
-                    SetControlPropertyThreadSafe(sttIntradayLb, "Text", String.Format(STT_UPDATING_INTRADAY));
+                    SetControlPropertyThreadSafe(sttIntradayLb, "Text", STT_UPDATING_INTRADAY);
                     logToFile("WriteIntradayData", ex.Message, true);
                     logToFile("WriteIntraday Data", returnString, true);
                     // Waits longer after a failure than after a successful poll before retrying.
@@ -384,7 +383,7 @@ namespace RenneBex
             }
             else
             {
-                long length = new System.IO.FileInfo(fileIntradayToSave).Length;
+                long length = new FileInfo(fileIntradayToSave).Length;
                 // Every record is 16 bytes: date, time, price and volume, each a 4-byte MBF float.
                 // A length that is not a multiple of 16 means a partial record, so the file is
                 // downloaded again.
@@ -404,12 +403,12 @@ namespace RenneBex
             {
                 return;
             }
-            long fileLength = new System.IO.FileInfo(fileIntradayToSave).Length;
+            long fileLength = new FileInfo(fileIntradayToSave).Length;
 
             //Lấy 4 bytes thời gian dòng cuối cùng của file lịch sử
             byte[] lastRecordBytes = readBytesFromFiles(fileIntradayToSave, 4, (int)(fileLength - 16));
 
-            float tempDate = CommonFunction.ConvertMbf4ToFloat(lastRecordBytes, 1);
+            float tempDate = CommonFunction.ConvertMbf4ToFloat(lastRecordBytes);
             lastRecordBytes = null;
                 if (intradayDatas == null)
                 {
@@ -434,7 +433,7 @@ namespace RenneBex
                 for (Int64 i = fileLength - 16; i >= 16; i -= 16)
                 {
                     byte[] recordBytes = readBytesFromFiles(fileIntradayToSave, 4, (int)i);
-                    tempDate = CommonFunction.ConvertMbf4ToFloat(recordBytes, 2);
+                    tempDate = CommonFunction.ConvertMbf4ToFloat(recordBytes);
                     recordBytes = null;
                     if (int.Parse(currentDateStr) - 19000000 == (int)tempDate)
                     {
@@ -526,13 +525,13 @@ namespace RenneBex
                         tempAR = null;
 
                         // Update master
-                        long fileLen = new System.IO.FileInfo(fileIntradayToSave).Length;
+                        long fileLen = new FileInfo(fileIntradayToSave).Length;
                         //Lấy 4 bytes thời gian dòng cuối cùng của file lịch sử
                         byte[] lastDateBytes = readBytesFromFiles(fileIntradayToSave, 4, (int)(fileLen - 16));
-                        float lastDate = CommonFunction.ConvertMbf4ToFloat(lastDateBytes, 3);
+                        float lastDate = CommonFunction.ConvertMbf4ToFloat(lastDateBytes);
 
                         byte[] firstDateBytes = readBytesFromFiles(fileIntradayToSave, 4, (16));
-                        float firstDate = CommonFunction.ConvertMbf4ToFloat(firstDateBytes, 4);
+                        float firstDate = CommonFunction.ConvertMbf4ToFloat(firstDateBytes);
 
                         
                         // The record count passed to the master is the file length in records
@@ -544,7 +543,7 @@ namespace RenneBex
                         // Update the record count (16-byte records, the header included)
                         if (company.intradayOffset > 32)
                         {
-                            byte[] recordCountBytes = encrypt.CommonFunction.intToShort((int)(company.intradayOffset / 16));
+                            byte[] recordCountBytes = CommonFunction.intToShort((int)(company.intradayOffset / 16));
                             SaveBytesToFile(fileIntradayToSave, 2, recordCountBytes);
                         }
                     }

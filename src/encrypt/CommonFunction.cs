@@ -11,10 +11,9 @@ namespace RenneBex.encrypt
     {
         /// <summary>
         /// MBF keeps the exponent (bias 129) in byte 3 and the sign in the top bit of byte 2;
-        /// IEEE keeps the sign first and the exponent with bias 127. caller and symbol name the
-        /// call site for a reader of the code; they do not change the value.
+        /// IEEE keeps the sign first and the exponent with bias 127.
         /// </summary>
-        public static float ConvertMbf4ToFloat(byte[] mbf, int caller, string symbol = null)
+        public static float ConvertMbf4ToFloat(byte[] mbf)
         {
             if (mbf[3] == 0)
                 return 0;

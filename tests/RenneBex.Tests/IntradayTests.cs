@@ -32,7 +32,7 @@ namespace RenneBex.Tests
             byte[] bytes = File.ReadAllBytes(master);
             for (int at = 53; at < bytes.Length; at += 53)
                 if (System.Text.Encoding.ASCII.GetString(bytes, at + 36, 14).Trim() == symbol)
-                    return new[] { bytes[at + 3], CommonFunction.ConvertMbf4ToFloat(bytes.Skip(at + 25).Take(4).ToArray(), 0), CommonFunction.ConvertMbf4ToFloat(bytes.Skip(at + 29).Take(4).ToArray(), 0) };
+                    return new[] { bytes[at + 3], CommonFunction.ConvertMbf4ToFloat(bytes.Skip(at + 25).Take(4).ToArray()), CommonFunction.ConvertMbf4ToFloat(bytes.Skip(at + 29).Take(4).ToArray()) };
             return null;
         }
 

@@ -33,7 +33,7 @@ namespace RenneBex.Tests
         {
             byte[] bytes = File.ReadAllBytes(file);
             int at = index < 0 ? bytes.Length + index * size : index * size;
-            return Enumerable.Range(0, size / 4).Select(i => CommonFunction.ConvertMbf4ToFloat(bytes.Skip(at + i * 4).Take(4).ToArray(), 0)).ToArray();
+            return Enumerable.Range(0, size / 4).Select(i => CommonFunction.ConvertMbf4ToFloat(bytes.Skip(at + i * 4).Take(4).ToArray())).ToArray();
         }
 
         [Fact]
@@ -152,13 +152,13 @@ namespace RenneBex.Tests
             Assert.Equal(new byte[] { 0, 0, 0x80, 0x81 }, CommonFunction.ieeeFloatToMBFByte(-1f));
             Assert.Equal(new byte[] { 0, 0, 0x73, 0x87 }, CommonFunction.ConvertFloatToMbf4(121.5f));
             Assert.Equal(new byte[4], CommonFunction.ConvertFloatToMbf4(0f));
-            Assert.Equal(121.5f, CommonFunction.ConvertMbf4ToFloat(new byte[] { 0, 0, 0x73, 0x87 }, 0));
-            Assert.Equal(0f, CommonFunction.ConvertMbf4ToFloat(new byte[4], 0));
+            Assert.Equal(121.5f, CommonFunction.ConvertMbf4ToFloat(new byte[] { 0, 0, 0x73, 0x87 }));
+            Assert.Equal(0f, CommonFunction.ConvertMbf4ToFloat(new byte[4]));
             Assert.Equal(1261211f, CommonFunction.DateToSingle(new DateTime(2026, 12, 11)));
             Assert.Equal(20261211, CommonFunction.IntDateFromFloat(1261211f));
             Assert.Equal(CommonFunction.ConvertFloatToMbf4(93000f), CommonFunction.timeToMBFByte("093000"));
             foreach (float value in new[] { 0.05f, 27.3f, 1875000f, -65.25f })
-                Assert.Equal(value, CommonFunction.ConvertMbf4ToFloat(CommonFunction.ConvertFloatToMbf4(value), 0));
+                Assert.Equal(value, CommonFunction.ConvertMbf4ToFloat(CommonFunction.ConvertFloatToMbf4(value)));
         }
     }
 }
