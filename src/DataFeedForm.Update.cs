@@ -367,7 +367,6 @@ namespace RenneBex
             DateTime currentDate = DateTime.ParseExact(currentDateStr, "yyyyMMdd", CultureInfo.InvariantCulture);
 
             String fileIntradayToSave = String.Format("{0}\\intraday\\{1}\\F{2}.DAT", folderPath, company.intradayPath, company.intradayFileNumber);
-            String metastockFilePath = company.intradayMetastockPath;
             string pathMasterIntraday = String.Format("{0}\\intraday\\{1}\\MASTER", folderPath, company.intradayPath);
 
             // Mở file Intraday ra, dòng cuối cùng là thời gian gần nhất, neu dong cuoi qua cu, download lai
