@@ -86,11 +86,11 @@ namespace RenneBex
             using (var client = new WebClient())
             {
                 client.Encoding = Encoding.UTF8;
-                var jsonString = client.DownloadString(CW_NAME_URL);
+                var symbolList = client.DownloadString(CW_NAME_URL);
                 // This feed is a plain comma-separated symbol list, not JSON. Empty entries are
                 // dropped, and the id and file number come from each symbol's position, so they
                 // change if the list order changes.
-                var array = jsonString.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
+                var array = symbolList.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
                 for (var i = 0; i < array.Length; i++)
                 {
                     var id = (200000 + i).ToString();
@@ -105,10 +105,10 @@ namespace RenneBex
             using (var client = new WebClient())
             {
                 client.Encoding = Encoding.UTF8;
-                var jsonString = client.DownloadString(PHAISINH_NAME_URL);
+                var symbolList = client.DownloadString(PHAISINH_NAME_URL);
                 // Same format as the covered warrant list, with ids from 300000 and file numbers
                 // from 6000.
-                var array = jsonString.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
+                var array = symbolList.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
                 for (var i = 0; i < array.Length; i++)
                 {
                     var id = (300000 + i).ToString();

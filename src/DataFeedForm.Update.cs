@@ -156,8 +156,8 @@ namespace RenneBex
                     // Windows locale. Any bad number throws and ends this whole method in the
                     // catch.
                     float prc = float.Parse(datArr[2], CultureInfo.GetCultureInfo("en-US"));
-                    string tss = datArr[3];
-                    dcPrices[sym] = new DCPrice(vol, prc, tss);
+                    string date = datArr[3];
+                    dcPrices[sym] = new DCPrice(vol, prc, date);
                 }
 
                 intradayThread = new Thread(new ThreadStart(WriteIntradayData));
